@@ -73,9 +73,11 @@ public static class Scene
 		shooter.fiftyCoins = Prefab("FiftyCoins", 0.5f);
 		shooter.fiftyCoins.AddComponent<FiftyCoins>().coinAnimation = coinAnimation;
 		shooter.twoHundredCoins = Prefab("TwoHundredCoins", 0.5f);
+		shooter.twoHundredCoins.AddComponent<TwoHundredCoins>().coinAnimation = coinAnimation;
 		shooter.fiveHundredCoins = Prefab("FiveHundredCoins", 0.5f);
 		shooter.fiveHundredCoins.AddComponent<FiveHundredCoins>().coinAnimation = coinAnimation;
 		shooter.scoreBooster = Prefab("ScoreBooster", 0.5f);
+		shooter.scoreBooster.AddComponent<ScoreBooster>().coinAnimation = coinAnimation;
 
 		shooter.resumeStyle = shooter.exitStyle = shooter.leftTextStyle = shooter.rightTextStyle = new GUIStyle();
 		shooter.timeupPos = Make("TimeupPosition", 5.644f, 2, 0).transform;
