@@ -445,7 +445,7 @@ public class BottleShooter : MonoBehaviour
 
 		string strBonus;
 
-		if(PlayerPrefs.GetInt("isBonus", 0) != 0)
+		if(isBonus)
 			strBonus = "Bonus Stage";
 		else
 			strBonus = "Target : " + PlayerPrefs.GetInt("Target");
