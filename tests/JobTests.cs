@@ -346,9 +346,9 @@ public class JobTests
 		Load("ClassicEasy", "isBomb=1", "Level=1");
 		GameObject bomb = Await(57, "Bomb");
 		Assert.InRange(Time.time, 52, 57);
-		Place(bomb, 5.644f, -0.5f);
+		Place(bomb, 5.644f, -3);
 		GameObject stone = Find("Player(Clone)");
-		Play("swipe 640 204 640 204", "wait 0.6");
+		Play("swipe 640 204 640 204", "wait 0.35");
 		Assert.NotNull(Find("Explosion(Clone)"));
 		Assert.True(stone == null);
 		Play("wait 1");
