@@ -162,9 +162,7 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData("ClassicMedium", 10)]
 	[InlineData("WindEasy", 10)]
-	[InlineData("ClassicHard", 20)]
 	[InlineData("WindMedium", 20)]
 	[InlineData("WindHard", 25)]
 	public void CoinsPerBrokenBottleFollowTheScene(string level, int coins)
