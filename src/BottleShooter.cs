@@ -604,33 +604,29 @@ public class BottleShooter : MonoBehaviour
 			// needs at least two entries here.
 			if(BottlePlane[0].transform.position.x < 8.5821f)
 			{
-				float tempX;
 				var tempPosition = BottlePlane[0].transform.position;
-				tempPosition.x = tempX = BottlePlane[0].transform.position.x + moveHardSpeed;
+				tempPosition.x = BottlePlane[0].transform.position.x + moveHardSpeed;
 				BottlePlane[0].transform.position = tempPosition;
 			}
 			
 			if(BottlePlane[1].transform.position.x > 2.7058f)
 			{
-				float tempX;
 				var tempPosition = BottlePlane[1].transform.position;
-				tempPosition.x = tempX = BottlePlane[1].transform.position.x - moveHardSpeed;
+				tempPosition.x = BottlePlane[1].transform.position.x - moveHardSpeed;
 				BottlePlane[1].transform.position = tempPosition;
 			}
 			
 			if(BottlePlane[0].transform.position.x > 8.5821f)
 			{
-				float tempX = 2.7058f;
 				var tempPosition = BottlePlane[0].transform.position;
-				tempPosition.x = tempX;
+				tempPosition.x = 2.7058f;
 				BottlePlane[0].transform.position = tempPosition;
 			}
 			
 			if(BottlePlane[1].transform.position.x < 2.7058f)
 			{
-				float tempX = 8.5821f;
 				var tempPosition = BottlePlane[1].transform.position;
-				tempPosition.x = tempX;
+				tempPosition.x = 8.5821f;
 				BottlePlane[1].transform.position = tempPosition;
 			}
 		}
@@ -777,29 +773,27 @@ public class BottleShooter : MonoBehaviour
 		// at 5.644.
 		if(Application.loadedLevelName == "ClassicMedium" || Application.loadedLevelName == "WindMedium")
 		{
-			float tempX;
 			var tempPosition = BottlePlane[0].transform.position;
-			tempPosition.x = tempX = Random.Range(2.7058f, 8.5821f);
+			tempPosition.x = Random.Range(2.7058f, 8.5821f);
 			BottlePlane[0].transform.position = tempPosition;
 			
 			var tempPosition2 = BottlePlane[1].transform.position;
-			tempPosition2.x = tempX = Random.Range(2.7058f, 8.5821f);
+			tempPosition2.x = Random.Range(2.7058f, 8.5821f);
 			BottlePlane[1].transform.position = tempPosition2;
 			
 			var tempPosition3 = BottlePlane[2].transform.position;
-			tempPosition3.x = tempX = Random.Range(2.7058f, 8.5821f);
+			tempPosition3.x = Random.Range(2.7058f, 8.5821f);
 			BottlePlane[2].transform.position = tempPosition3;
 		}
 		
 		if(Application.loadedLevelName == "ClassicHard" || Application.loadedLevelName == "WindHard")
 		{
-			float tempX;
 			var tempPosition = BottlePlane[0].transform.position;
-			tempPosition.x = tempX = Random.Range(2.7058f, 5.644f);
+			tempPosition.x = Random.Range(2.7058f, 5.644f);
 			BottlePlane[0].transform.position = tempPosition;
 			
 			var tempPosition2 = BottlePlane[1].transform.position;
-			tempPosition2.x = tempX = Random.Range(5.644f, 8.5821f);
+			tempPosition2.x = Random.Range(5.644f, 8.5821f);
 			BottlePlane[1].transform.position = tempPosition2;
 		}
 
