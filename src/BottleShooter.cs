@@ -189,7 +189,7 @@ public class BottleShooter : MonoBehaviour
 		{
 			// The first wind always blows from the left, because windFromLeft is the arrow shown
 			// and the value is non-negative.
-			windValue = Random.Range(0f, (float)windMaxSpeed);
+			windValue = Random.Range(0f, windMaxSpeed);
 			
 			PlayerPrefs.SetFloat("WindValue", windValue);
 		}
@@ -834,7 +834,7 @@ public class BottleShooter : MonoBehaviour
 				{
 					if (PlayerPrefs.GetInt("IsRandomWindValue") == 1)
 					{
-						float tempWindValue = Random.Range(0f, (float)windMaxSpeed);
+						float tempWindValue = Random.Range(0f, windMaxSpeed);
 						// side is 1..9. Values 1..4 blow from the right and store a negative
 						// value, and 5..9 blow from the left, so the left side is slightly more
 						// likely. The display shows only the absolute value.
