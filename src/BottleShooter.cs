@@ -99,8 +99,6 @@ public class BottleShooter : MonoBehaviour
 
 	int whichPowerUp;
 
-	int createPowerUp;
-
 	int stoneSpeed;
 	int windMaxSpeed;
 
